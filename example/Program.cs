@@ -73,6 +73,7 @@ public static class Program
             switch (words.FirstOrDefault())
             {
                 case null:
+                    // At launch, and on an empty line, only a frame runs.
                     break;
                 case "click":
                     // As a Button's On Click does: the public method on the active component.
