@@ -1,5 +1,4 @@
-// Does Unity's part: builds the two scenes in code (plain objects, each named after the field that
-// it fills), loads the main menu as Unity does at launch, and plays typed commands a frame each.
+// Does Unity's part: builds the two scenes in code, loads the main menu and plays typed commands.
 using System;
 using System.Linq;
 using System.Numerics;

@@ -49,7 +49,8 @@ public class GameLogic : MonoBehaviour
         }
         FindObjectOfType<GameLogic>().GetComponent<RadarSystem>().enabled = true;
         touchController.SetActive(true);
-        Time.timeScale = 1;
+        // Time stays frozen while LevelManager shows a storyboard.
+        Time.timeScale = Preferences.Instance.Level <= FindObjectOfType<LevelManager>().Levels.Count ? 0 : 1;
         AudioListener.pause = false;
         // This uses scaled time, so the countdown stops while Time.timeScale is 0.
         InvokeRepeating("timer", 1.0f, 1.0f);

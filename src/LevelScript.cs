@@ -12,6 +12,7 @@ public class LevelScript : MonoBehaviour
 {
     GameObject[] enemies;
     int count;
+    bool isCompleting;
     public Text enemyText;
     void Update()
     {
@@ -73,10 +74,15 @@ public class LevelScript : MonoBehaviour
         }
     }
     /// <summary>
-    /// This waits 3 seconds in scaled time before showing the level-complete dialog.
+    /// This waits 3 seconds in scaled time before showing the level-complete dialog, once.
     /// </summary>
     IEnumerator LateLevelComplete()
     {
+        if (isCompleting)
+        {
+            yield break;
+        }
+        isCompleting = true;
         yield return new WaitForSeconds(3);
         FindObjectOfType<GameLogic>().OnLevelComplete();
     }

@@ -1,5 +1,4 @@
-// Stand-in for the radar component, which GameLogic only turns on and off; drawing it is a
-// renderer's part.
+// Stand-in for the radar component, which GameLogic only turns on and off.
 using UnityEngine;
 
 public class RadarSystem : MonoBehaviour

@@ -83,7 +83,6 @@ namespace UnityEngine
         }
     }
 
-    // Position and rotation are the framework's own vector and quaternion.
     public class Transform : Component
     {
         public System.Numerics.Vector3 position;
@@ -142,7 +141,6 @@ namespace UnityEngine
             }
         }
 
-        // Runs the routine to its next yield.
         static void Step(Dictionary<IEnumerator, float> list, IEnumerator routine)
         {
             if (routine.MoveNext())
@@ -203,7 +201,6 @@ namespace UnityEngine
 
     public static class Input
     {
-        // The host holds a key for one frame.
         public static KeyCode? held;
 
         public static bool GetKey(KeyCode key)
@@ -239,7 +236,7 @@ namespace UnityEngine
         }
     }
 
-    // Kept in the working folder, a key=value line each, so that values outlive a run.
+    // Kept in PlayerPrefs.txt, a key=value line each.
     public static class PlayerPrefs
     {
         const string FileName = "PlayerPrefs.txt";
@@ -310,8 +307,7 @@ namespace UnityEngine.SceneManagement
         }
     }
 
-    // Holds the build's scenes in order, each with the code that builds it. On a load the old
-    // objects go, with their coroutines and invokes, the new ones are built, then their Awakes run.
+    // A load drops the old objects with their coroutines, builds the scene, then runs its Awakes.
     public static class SceneManager
     {
         internal static readonly List<GameObject> objects = new List<GameObject>();

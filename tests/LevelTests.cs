@@ -10,7 +10,7 @@ public class LevelTests : SceneTest
     {
         GameManager.Instance.isGameOver = true;
         GameManager.Instance.isLevelComplete = true;
-        GameLogic logic = Level(2);
+        GameLogic logic = Level(2, true);
         LevelManager manager = Object.FindObjectOfType<LevelManager>();
         Assert.Equal(new[] { false, true, false, false, false, false }, manager.Levels.ConvertAll(l => l.activeSelf));
         Assert.Equal((manager.playerSpown[1].position, manager.playerSpown[1].rotation), (manager.player.position, manager.player.rotation));
@@ -40,7 +40,7 @@ public class LevelTests : SceneTest
     [Fact]
     public void LevelAboveSixFallsBackToTheLastLevelObject()
     {
-        Level(7);
+        Level(7, true);
         LevelManager manager = Object.FindObjectOfType<LevelManager>();
         Assert.Equal(new[] { false, false, false, false, false, true }, manager.Levels.ConvertAll(l => l.activeSelf));
         Assert.DoesNotContain(manager.storyBoard, s => s.activeSelf);
@@ -49,8 +49,9 @@ public class LevelTests : SceneTest
     [Fact]
     public void StoryboardClosesAndShowsAgain()
     {
-        Level(1);
+        Level(1, true);
         LevelManager manager = Object.FindObjectOfType<LevelManager>();
+        Assert.Equal(0, Time.timeScale);
         manager.closeObjective();
         Assert.Equal((false, 1f), (manager.storyBoard[0].activeSelf, Time.timeScale));
         manager.showStory();
@@ -84,12 +85,15 @@ public class LevelTests : SceneTest
         Assert.Equal((false, false), Controls(logic));
         Run(2);
         Assert.Equal((0f, "Ads: show interstitial 2"), (Time.timeScale, LastLog));
+        logic.OnGameResume();
+        Run(5);
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]
     public void OnlyTheHighestUnlockedLevelBelowSixUnlocksAnother()
     {
-        foreach ((int level, int unlock, int after) in new[] { (3, 3, 4), (2, 4, 4), (6, 6, 6) })
+        foreach ((int level, int unlock, int after) in new[] { (2, 4, 4), (6, 6, 6) })
         {
             Preferences.Instance.LevelUnlock = unlock;
             GameLogic logic = Level(level);

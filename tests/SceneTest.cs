@@ -44,15 +44,18 @@ public abstract class SceneTest
         return UnityEngine.Object.FindObjectOfType<MainMenuUI>();
     }
 
-    protected static GameLogic Level(int level)
+    protected static GameLogic Level(int level, bool storyShown = false)
     {
         Preferences.Instance.Level = level;
         SceneManager.LoadScene(1);
         Run(0.1f);
+        if (!storyShown)
+        {
+            UnityEngine.Object.FindObjectOfType<LevelManager>().closeObjective();
+        }
         return UnityEngine.Object.FindObjectOfType<GameLogic>();
     }
 
-    // The player's attack takes out every target of the level.
     protected static void KillAll(string tag)
     {
         foreach (GameObject target in GameObject.FindGameObjectsWithTag(tag))
