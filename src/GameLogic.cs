@@ -80,7 +80,7 @@ public class GameLogic : MonoBehaviour
             GameManager.Instance.timeStatus = false;
             // Update keeps seeing levelTime at 0 on every frame; this guard makes OnGameOver run
             // only once.
-            if (!GameManager.Instance.isGameOver== true)
+            if (!GameManager.Instance.isGameOver)
             {
                 OnGameOver();
                 GameManager.Instance.isGameOver = true;
@@ -133,10 +133,9 @@ public class GameLogic : MonoBehaviour
         }
 
         // Check for Level Unlocking 
-        int unlock = Preferences.Instance.LevelUnlock;
         // Only beating the highest unlocked level unlocks another, and nothing unlocks past 6. For
         // example, Level 3 with LevelUnlock 3 gives 4, but replaying Level 2 leaves it at 3.
-        if (Preferences.Instance.Level == unlock && Preferences.Instance.Level < 6)
+        if (Preferences.Instance.Level == Preferences.Instance.LevelUnlock && Preferences.Instance.Level < 6)
         {
             Preferences.Instance.LevelUnlock++;
 
