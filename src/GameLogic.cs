@@ -190,12 +190,12 @@ public class GameLogic : MonoBehaviour
     #region Late Call Methods
 
     /// <summary>
-    /// t is the delay in seconds before the freeze. The wait uses scaled time, so it must finish
+    /// delay is the wait in seconds before the freeze. The wait uses scaled time, so it must finish
     /// before timeScale is set to 0. sequence is passed straight to ShowInterstitial.
     /// </summary>
-    IEnumerator OnLateGamePause(int t, int sequence)
+    IEnumerator OnLateGamePause(int delay, int sequence)
     {
-        yield return new WaitForSeconds(t);
+        yield return new WaitForSeconds(delay);
         Time.timeScale = 0;
         AudioListener.pause = true;
 
