@@ -19,9 +19,9 @@ public class LevelManager : MonoBehaviour
         {
             // playerSpown and storyBoard need at least as many entries as Levels, in the same
             // order.
-            Levels[Preferences.Instance.Level - 1].gameObject.SetActive(true);
-            player.transform.position = playerSpown[Preferences.Instance.Level - 1].transform.position;
-            player.transform.rotation = playerSpown[Preferences.Instance.Level - 1].transform.rotation;
+            Levels[Preferences.Instance.Level - 1].SetActive(true);
+            player.position = playerSpown[Preferences.Instance.Level - 1].position;
+            player.rotation = playerSpown[Preferences.Instance.Level - 1].rotation;
             storyBoard[Preferences.Instance.Level - 1].SetActive(true);
             // This freezes play while the storyboard shows; closeObjective sets timeScale back to
             // 1.
@@ -29,7 +29,7 @@ public class LevelManager : MonoBehaviour
         }
         else
         {
-            Levels[Levels.Count - 1].gameObject.SetActive(true);
+            Levels[Levels.Count - 1].SetActive(true);
         }
     }
 

@@ -40,7 +40,6 @@ namespace UnityEngine
             SceneManager.objects.Add(this);
         }
 
-        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return active; } }
         public bool activeInHierarchy
         {
